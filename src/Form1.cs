@@ -163,6 +163,7 @@ namespace Buzzic
 		unsafe void RemoveSequenceFromInstrument(Instrument* ins, int pat)
 		{
 			sbyte patNo = (sbyte)pat;
+			RemoveSeq(&ins->note, patNo);
 			RemoveSeq(&ins->volumeenv, patNo);
 			RemoveSeq(&ins->volumerelease, patNo);
 			RemoveSeq(&ins->filterenv, patNo);
