@@ -41,7 +41,7 @@ namespace Buzzic
 						Module.g_byteSequences[s, j]--;
 				}
 			RefreshPatterns(-1);
-			Owner.Refresh();
+			((Form1)Owner).RedrawByteSequences();
 		}
 
 		private void FillPatternTextBoxes()

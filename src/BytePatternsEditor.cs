@@ -301,13 +301,13 @@ namespace Buzzic
 				t.SelectAll();
 				e.Handled = true;
 			}
-			else if (e.KeyValue == 68 && e.Control)  // 'd'
+			else if (e.KeyCode == Keys.D && e.Control)
 			{
 				RemoveLine(k);
 				e.Handled = true;
 
 			}
-			else if (e.KeyValue == 73 && e.Control)  // 'i'
+			else if (e.KeyCode == Keys.I && e.Control)
 			{
 				AddLine(k);
 				e.Handled = true;

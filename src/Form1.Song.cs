@@ -135,7 +135,7 @@ namespace Buzzic
 			if (Module.g_byteSequencesCount == Module.MaxCount)
 				return;
 			int n = Module.g_byteSequencesCount++;
-			byteSequenceNames[n] = "Sequence " + (n + 1);
+			byteSequenceNames[n] = "Seq " + (n + 1);
 			for (int j = 0; j < Module.SequenceRows; j++)
 				Module.g_byteSequences[n, j] = -1;
 			RedrawByteSequences();

@@ -102,7 +102,7 @@ namespace Buzzic
 			}
 		}
 
-		private void RedrawByteSequences()
+		internal void RedrawByteSequences()
 		{
 			// Invalidate followed by Update repaints at once, so the grid tracks scrolling and
 			// resizing without waiting for the message queue.

@@ -154,7 +154,7 @@ namespace Buzzic.Tests
 			Click(form, "btnRemoveByteSequence_Click");
 			Instrument ins = Module.g_instruments[0];
 			Assert.Equal(new sbyte[] { -2, 0, -1, 5 }, new[] { ins.note, ins.volumeenv, ins.filterenv, ins.volumerelease });
-			Assert.Equal("Sequence 3", Get<string[]>(form, "byteSequenceNames")[1]);
+			Assert.Equal("Seq 3", Get<string[]>(form, "byteSequenceNames")[1]);
 		}
 
 		[Fact]
@@ -266,7 +266,7 @@ namespace Buzzic.Tests
 			Assert.Equal("bass", Get<GroupBox>(form, "groupBoxInstruments").Controls[0].Text);
 			Assert.Equal(-1, Module.g_instruments[0].note);
 			Assert.Equal(new sbyte[] { 0, 1, -1 }, Cells(0, 3));
-			Assert.Equal("Sequence 1", Get<string[]>(form, "byteSequenceNames")[0]);
+			Assert.Equal("Seq 1", Get<string[]>(form, "byteSequenceNames")[0]);
 			Assert.Equal(2, Module.g_bytePatternsCount);
 			Assert.Equal("rest", BytePatternsEditor.bytePatternNames[1]);
 			Assert.Equal(69, Module.g_bytePatterns[0, 15]);
@@ -291,7 +291,7 @@ namespace Buzzic.Tests
 			Call(form, "GenerateCode", dialog, EventArgs.Empty);
 			Assert.Contains("const int rowSize = 5512;", dialog.dfCode.Text);
 			Assert.Contains("{-1, 99, 64, 127, 0, 0, 0, 0}, // Instrument 1", dialog.dfCode.Text);
-			Assert.Contains("{0, 1}, // Sequence 1", dialog.dfCode.Text);
+			Assert.Contains("{0, 1}, // Seq 1", dialog.dfCode.Text);
 			Assert.Contains("2 patterns", dialog.dfMsg.Text);
 		}
 
