@@ -6,6 +6,9 @@ namespace Buzzic
 {
 	public partial class OutputAnalyzer
 	{
+		// How many of the last rendered samples are shown.
+		protected const int N = 2048;
+
 		private void timer1_Tick(object sender, System.EventArgs e)
 		{
 			pic.Invalidate();
@@ -28,11 +31,11 @@ namespace Buzzic
 		}
 
 		/// <summary>
-		/// The waveform: every sample from -1 to 1.
+		/// The waveform: the first N samples, from -1 to 1.
 		/// </summary>
 		protected virtual float[] Values(short[] samples)
 		{
-			float[] v = new float[samples.Length];
+			float[] v = new float[Math.Min(samples.Length, N)];
 			for (int i = 0; i < v.Length; i++)
 				v[i] = samples[i] / 32768f;
 			return v;
@@ -44,22 +47,20 @@ namespace Buzzic
 	/// </summary>
 	public class FreqAnalyzer : OutputAnalyzer
 	{
-		const int N = 2048;
-
 		public FreqAnalyzer()
 		{
 			Text = "Frequency Analyzer";
 		}
 
 		/// <summary>
-		/// The magnitudes of the first N samples' frequencies from 0 up to half the sample rate,
-		/// bin k at k * 44100 / N Hz, scaled so the largest reaches the top.
+		/// The magnitudes of the first N samples' frequencies from 0 up to an eighth of the sample
+		/// rate, bin k at k * 44100 / N Hz, scaled so the largest reaches the top.
 		/// </summary>
 		protected override float[] Values(short[] samples)
 		{
 			if (samples.Length < N)
 				return new float[0];
-			double[] mag = new double[N / 2];
+			double[] mag = new double[N / 8];
 			double max = 1e-9;
 			for (int k = 0; k < mag.Length; k++)
 			{

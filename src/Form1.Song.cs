@@ -260,7 +260,7 @@ namespace Buzzic
 		{
 			foreach (Form f in OwnedForms)
 				if (f is BytePatternsEditor)
-					((BytePatternsEditor)f).RefreshFormPatterns(-1);
+					((BytePatternsEditor)f).RefreshFormPatterns(0);
 			RedrawByteSequences();
 		}
 
