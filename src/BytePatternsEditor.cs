@@ -392,6 +392,7 @@ namespace Buzzic
 						BytePatternsEditor.bytePatternNames[cmbCurPattern.SelectedIndex] = f.dfValue.Text;
 						RefreshPatterns(-1);
 					}
+					f.Dispose();
 				}
 	}
 

@@ -255,6 +255,7 @@ namespace Buzzic
 			stopPlaying = true;
 			if (playThread != null)
 				playThread.Join();
+			base.OnClosed(e);
 		}
 
 		private void panelByte_DoubleClick(object sender, System.EventArgs e)
