@@ -20,16 +20,16 @@ namespace Buzzic
 		/// Backing delegate for GenerateCode. Subscribers are only ever called from the Load
 		/// handler.
 		/// </summary>
-		private System.EventHandler dn;
+		private System.EventHandler generateCode;
 
 			public event System.EventHandler GenerateCode { 
-			add { dn += value; } 
-			remove { dn -= value; } 
+			add { generateCode += value; } 
+			remove { generateCode -= value; } 
 			}
 
-			protected void raise_GenerateCode(object Param1, System.EventArgs Param2) { 
-			if (null != dn) 
-			dn(Param1, Param2);
+			protected void raise_GenerateCode(object sender, System.EventArgs e) { 
+			if (null != generateCode) 
+			generateCode(sender, e);
 			} 
 
 		/// <summary>
@@ -77,7 +77,7 @@ namespace Buzzic
 			// dfCode
 			// 
 			this.dfCode.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-			this.dfCode.Font = new System.Drawing.Font("Courier New", (float)8.25, FontStyle.Regular, GraphicsUnit.Point, ((Byte)(204)));
+			this.dfCode.Font = new System.Drawing.Font("Courier New", 8.25F, FontStyle.Regular, GraphicsUnit.Point, 204);
 			this.dfCode.Location = new System.Drawing.Point(8, 160);
 			this.dfCode.Multiline = true;
 			this.dfCode.Name = "dfCode";
@@ -170,8 +170,8 @@ namespace Buzzic
 		{
 			// Subscribers must attach before the form is shown. They get the form itself as
 			// sender.
-			if (null != dn)
-				dn(this, EventArgs.Empty);
+			if (null != generateCode)
+				generateCode(this, EventArgs.Empty);
 		}
 
 	}
