@@ -95,7 +95,7 @@ namespace Buzzic
 				Control ct = groupBoxInstruments.Controls[i];
 				if (ct.Focused)
 				{
-					InstrumentEditor dlg = new InstrumentEditor(Convert.ToInt32((ct as TextBox).Tag), byteSequenceNames);
+					InstrumentEditor dlg = new InstrumentEditor(Convert.ToInt32(ct.Tag), byteSequenceNames);
 					dlg.ShowDialog();
 					break;
 				}
@@ -240,7 +240,7 @@ namespace Buzzic
 		private void sbVolume_ValueChanged(object sender, System.EventArgs e)
 		{
 			// The scroll value is a percentage, so 100 gives a master volume of 1.0.
-			Module.g_masterVolume = (float)sbVolume.Value * 0.01f;
+			Module.g_masterVolume = sbVolume.Value * 0.01f;
 		}
 
 		private void menuItem10_Click(object sender, System.EventArgs e)
@@ -262,8 +262,7 @@ namespace Buzzic
 		{
 			// DoubleClick carries no coordinates, so the cursor position is read and converted to
 			// panel space.
-			Point pt, pos = Control.MousePosition;
-			pt = panelByte.PointToClient(pos);
+			Point pt = panelByte.PointToClient(Control.MousePosition);
 
 			if (pt.Y / CELL_Y == 0)
 			{
