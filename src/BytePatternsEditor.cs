@@ -13,7 +13,7 @@ namespace Buzzic
 			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
-			tb = new System.Windows.Forms.TextBox[16];
+			tb = new System.Windows.Forms.TextBox[Module.PatternRows];
 			suppressTextChange = false;
 			interpSelection = -1;
 			suppressCurrentPatternChange = false;
@@ -35,7 +35,7 @@ namespace Buzzic
 		/// Shared by every editor instance. The index matches the pattern's position in the combo
 		/// box, so at most 64 patterns can be named.
 		/// </summary>
-		public static string[] bytePatternNames = new string[64];
+		public static string[] bytePatternNames = new string[Module.MaxCount];
 		// name of the pattern
 
 		private System.Windows.Forms.ImageList imageList1;
@@ -286,16 +286,16 @@ namespace Buzzic
 		private void tb_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
 			int k = Convert.ToInt32(((TextBox)sender).Tag);
-			// 40 is the Down arrow key and 38 is Up. Both wrap between rows 0 and 15.
-			if (e.KeyValue == 40) 
+			// Down and Up both wrap between rows 0 and 15.
+			if (e.KeyValue == (int)Keys.Down) 
 			{
-				tb[(k+1) % 16].Focus();
+				tb[(k+1) % Module.PatternRows].Focus();
 				e.Handled = true;
 			}
-			else if (e.KeyValue == 38) 
+			else if (e.KeyValue == (int)Keys.Up) 
 			{
 				TextBox t;
-				if (k > 0) t = tb[(k-1) % 16];
+				if (k > 0) t = tb[(k-1) % Module.PatternRows];
 				else t = tb[15];
 				t.Focus();
 				t.SelectAll();
@@ -347,10 +347,10 @@ namespace Buzzic
 		/// </summary>
 		public void RefreshPatterns(int curValue)
 		{
-			Form presetsForm = base.Owner;
-			for(int j = 0; j < presetsForm.OwnedForms.Length  ; j++  )
+			Form ownerForm = Owner;
+			for(int j = 0; j < ownerForm.OwnedForms.Length  ; j++  )
 			{
-				BytePatternsEditor f = presetsForm.OwnedForms[j] as BytePatternsEditor;
+				BytePatternsEditor f = ownerForm.OwnedForms[j] as BytePatternsEditor;
 				if (f!=null)
 				{
 					f.RefreshFormPatterns(curValue);
